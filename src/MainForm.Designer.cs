@@ -74,7 +74,6 @@ namespace UnshackleGUI
             
             this.txtURL.Location = new Point(115, 80); this.txtURL.Size = new Size(801, 27);
             this.txtURL.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.txtURL.PlaceholderText = "Paste ID / URL here...";
             this.txtURL.Name = "txtURL"; this.txtURL.TabIndex = 8;
             
             this.txtCommandPreview.Location = new Point(12, 115); this.txtCommandPreview.Size = new Size(1130, 27);

@@ -398,8 +398,9 @@ namespace UnshackleGUI
 
         private void btnStop_Click(object? sender, EventArgs e) 
         { 
-            // Kills the whole tree, so the tool started by cmd.exe ends too, not just cmd.
-            _currentProcess?.Kill(true); 
+            // Kills cmd.exe alone (net48 has no tree kill): the tool ends too only when it runs in
+            // that same process, as when cmd.exe hands itself over to it.
+            _currentProcess?.Kill(); 
         }
 
         private void btnClearLog_Click(object? sender, EventArgs e) 
