@@ -141,7 +141,7 @@ namespace UnshackleGUI
             this.Controls.AddRange(new Control[]{
                 this.txtRootPath, this.btnBrowse, this.txtBinName, this.btnEditYaml, 
                 this.comboProfiles, this.btnAddProfile, this.btnRemoveProfile,
-                this.comboService, this.txtURL, this.txtCommandPreview, this.btnRun, this.btnStop,
+                this.comboService, this.txtURL, this.txtCommandPreview, this.btnStop, this.btnRun,
                 this.btnOpenCookies, this.btnEditServiceConfig, this.btnClearLog, this.txtLog, this.pgProfile, this.lblPath
             });
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));

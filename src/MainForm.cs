@@ -86,9 +86,9 @@ namespace UnshackleGUI
                 string jsonConfig = File.ReadAllText(_configPath);
                 // Keys missing from config.json keep the AppSettings defaults.
                 _appSettings = JsonConvert.DeserializeObject<AppSettings>(jsonConfig) ?? new AppSettings();
-                txtRootPath.Text = _appSettings.RootPath;
-                txtBinName.Text = _appSettings.BinaryName;
             }
+            txtRootPath.Text = _appSettings.RootPath;
+            txtBinName.Text = _appSettings.BinaryName;
 
             // Ensure profile exists
             if (_appSettings.Profiles == null || _appSettings.Profiles.Count == 0)
@@ -118,8 +118,8 @@ namespace UnshackleGUI
                 }
             };
 
-            // Bind PropertyGrid dynamic object instance
-            pgProfile.SelectedObject = new DynamicObject(_propertyValues, _parameterDefinitions);
+            // Bind PropertyGrid to the selected profile's values
+            ComboProfiles_SelectedIndexChanged(null, EventArgs.Empty);
             
             RefreshFolders();
             UpdateCommandPreview();
