@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace UnshackleGUI.Tests
+{
+    /// <summary>
+    /// Starts the program's windows on the test's thread, as Program.Main does, finds their named
+    /// controls, pumps their messages and answers their modal dialogs.
+    /// </summary>
+    internal static class Ui
+    {
+        public static string AppFile(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
+
+        /// <summary>
+        /// A new Root with a folder per service under unshackle/services.
+        /// </summary>
+        public static string MakeRoot(params string[] services)
+        {
+            string root = Path.Combine(Path.GetTempPath(), "unshackle-test-" + Guid.NewGuid().ToString("N"));
+            foreach (var s in services) Directory.CreateDirectory(Path.Combine(root, "unshackle", "services", s));
+            return root;
+        }
+
+        /// <summary>
+        /// Writes config.json (none when root is null), clears the program's other files, and
+        /// opens the main window.
+        /// </summary>
+        public static MainForm StartMain(string? root, string profiles = "{}")
+        {
+            foreach (var f in new[] { "config.json", "jobs.json", "success_strings.txt" }) File.Delete(AppFile(f));
+            if (root != null)
+                File.WriteAllText(AppFile("config.json"), $"{{ \"RootPath\": {Newtonsoft.Json.JsonConvert.ToString(root)}, \"BinaryName\": \"uv\", \"Profiles\": {profiles} }}");
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var form = new MainForm();
+            form.Show();
+            Pump();
+            return form;
+        }
+
+        public static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        public static string Text(Control form, string name) => Find<Control>(form, name).Text;
+
+        public static void Pump(int ms = 100)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(10); }
+        }
+
+        public static void WaitFor(Func<bool> done, int ms = 20000)
+        {
+            var end = DateTime.Now.AddMilliseconds(ms);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Pump(50);
+            }
+        }
+
+        /// <summary>
+        /// Runs action; each modal dialog it opens is shown to fill, then answered with the button
+        /// whose text is answer. Returns what each dialog said.
+        /// </summary>
+        public static List<string> Answering(Action action, string answer = "OK", Action<Form>? fill = null)
+        {
+            var said = new List<string>();
+            var seen = new HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && seen.Add(f)).ToList())
+                {
+                    var text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog);
+                    said.Add(text as string ?? dialog.Text);
+                    fill?.Invoke(dialog);
+                    dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                }
+            };
+            timer.Start();
+            try { action(); Pump(); }
+            finally { timer.Dispose(); }
+            return said;
+        }
+
+        /// <summary>
+        /// Edits one row of the property grid as the user does, so the grid raises
+        /// PropertyValueChanged.
+        /// </summary>
+        public static void EditGrid(MainForm form, string label, object value)
+        {
+            var grid = Find<PropertyGrid>(form, "pgProfile");
+            GridItem item = grid.SelectedGridItem;
+            while (item.Parent != null) item = item.Parent;
+            var row = All(item).First(i => i.Label == label);
+            var setValue = row.GetType().GetMethod("SetValue", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { typeof(object), typeof(string).MakeByRefType() }, null);
+            setValue.Invoke(row, new object?[] { value, null });
+            Pump();
+        }
+
+        public static IEnumerable<GridItem> All(GridItem item) =>
+            item.GridItems.Cast<GridItem>().SelectMany(i => new[] { i }.Concat(All(i)));
+    }
+}
