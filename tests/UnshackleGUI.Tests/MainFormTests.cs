@@ -124,8 +124,7 @@ namespace UnshackleGUI.Tests
         public void RunStreamsOutputIntoTheLogAndClearEmptiesIt()
         {
             var root = Ui.MakeRoot("ALPHA");
-            Directory.CreateDirectory(Path.Combine(root, "unshackle", "cookies", "ALPHA"));
-            File.WriteAllText(Path.Combine(root, "unshackle", "cookies", "ALPHA", "cookies.txt"), "c");
+            Ui.AddCookies(root, "ALPHA");
             using var form = Ui.StartMain(root);
             Ui.EditGrid(form, "Language", "en US");
             Ui.Find<TextBox>(form, "txtURL").Text = "show/1";
@@ -147,8 +146,7 @@ namespace UnshackleGUI.Tests
         public void StopEndsTheRun()
         {
             var root = Ui.MakeRoot("ALPHA");
-            Directory.CreateDirectory(Path.Combine(root, "unshackle", "cookies", "ALPHA"));
-            File.WriteAllText(Path.Combine(root, "unshackle", "cookies", "ALPHA", "cookies.txt"), "c");
+            Ui.AddCookies(root, "ALPHA");
             using var form = Ui.StartMain(root);
             Ui.Find<TextBox>(form, "txtURL").Text = "long";
             var log = Ui.Find<TextBox>(form, "txtLog");

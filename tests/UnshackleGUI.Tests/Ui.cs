@@ -29,6 +29,12 @@ namespace UnshackleGUI.Tests
             return root;
         }
 
+        public static void AddCookies(string root, string service)
+        {
+            Directory.CreateDirectory(Path.Combine(root, "unshackle", "cookies", service));
+            File.WriteAllText(Path.Combine(root, "unshackle", "cookies", service, "cookies.txt"), "c");
+        }
+
         /// <summary>
         /// Writes config.json (none when root is null), clears the program's other files, and
         /// opens the main window.
