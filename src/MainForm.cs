@@ -22,12 +22,19 @@ namespace UnshackleGUI
         private AppSettings _appSettings = new AppSettings();
         private List<UnshackleParameter> _parameterDefinitions = new List<UnshackleParameter>();
         private Dictionary<string, object> _propertyValues = new Dictionary<string, object>();
+        private readonly SchedulerForm _scheduler;
 
         public MainForm()
         {
             InitializeComponent();
             ApplyDarkTheme();
             LoadParamsAndConfig(); // Loads params.json dynamically at startup
+
+            // The scheduler starts with the program and keeps running while hidden; closing the
+            // main window ends it.
+            _scheduler = new SchedulerForm(_appSettings.Profiles.Keys.ToList(), _appSettings.RootPath, _appSettings.BinaryName);
+            Shown += (s, e) => _scheduler.Show();
+            FormClosed += (s, e) => _scheduler.Shutdown();
             
             // Every grid edit copies the values into the selected profile and rewrites
             // config.json.
@@ -40,6 +47,8 @@ namespace UnshackleGUI
                     // Stores a copy, so later edits to _propertyValues do not change the saved
                     // profile until the next edit.
                     _appSettings.Profiles[profName] = new Dictionary<string, object>(_propertyValues);
+                    // The scheduler runs the profile's tasks with this service.
+                    _appSettings.Profiles[profName]["Service"] = comboService.Text;
                 }
                 SaveConfig();
             };

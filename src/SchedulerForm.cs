@@ -401,10 +401,12 @@ namespace UnshackleGUI
 
         private string BuildCommand(SchedulerJob job)
         {
-            // A missing profile file gives no flags, only the service-less command and the URL.
-            string profilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Profiles", job.ProfileName + ".json");
+            // The profile is read from config.json, where the main window saves it. A missing
+            // profile gives no flags, only the service-less command and the URL.
+            string configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config.json");
             var profileSettings = new Dictionary<string, object>();
-            if (File.Exists(profilePath)) profileSettings = JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(profilePath)) ?? new Dictionary<string, object>();
+            var settings = File.Exists(configPath) ? JsonConvert.DeserializeObject<AppSettings>(File.ReadAllText(configPath)) : null;
+            if (settings?.Profiles != null && settings.Profiles.TryGetValue(job.ProfileName, out var saved)) profileSettings = saved;
 
             var parameters = JsonConvert.DeserializeObject<List<UnshackleParameter>>(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "params.json"))) ?? new List<UnshackleParameter>();
             var sb = new StringBuilder();
