@@ -208,6 +208,8 @@ namespace UnshackleGUI
             btnAddUpdate.Text = "Add Task";
             btnAddUpdate.BackColor = Color.FromArgb(60, 60, 60);
             btnAddUpdate.ForeColor = Color.White;
+            // Without a current row, the selection handler cannot refill the form.
+            gridJobs.CurrentCell = null;
             gridJobs.ClearSelection();
         }
 
