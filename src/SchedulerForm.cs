@@ -489,7 +489,9 @@ namespace UnshackleGUI
             // lines are dropped.
             p.OutputDataReceived += (s, e) => { if (!string.IsNullOrWhiteSpace(e.Data)) { AppendLog($"[CMD]: {e.Data}"); outputBuilder.AppendLine(e.Data); } };
             p.ErrorDataReceived += (s, e) => { if (!string.IsNullOrWhiteSpace(e.Data)) { AppendLog($"[ERR]: {e.Data}"); outputBuilder.AppendLine(e.Data); } };
-            p.Exited += (s, e) => { tcs.SetResult((p.ExitCode, outputBuilder.ToString())); p.Dispose(); };
+            // Exited can come before the last output lines; the wait lets both reads reach the end
+            // of their streams, so the outcome is judged on the whole output.
+            p.Exited += (s, e) => { p.WaitForExit(); tcs.SetResult((p.ExitCode, outputBuilder.ToString())); p.Dispose(); };
             try { p.Start(); p.BeginOutputReadLine(); p.BeginErrorReadLine(); } 
             catch (Exception ex) { AppendLog($"[FATAL] Start Error: {ex.Message}"); tcs.SetResult((-1, "")); }
             return tcs.Task;
