@@ -65,9 +65,10 @@ namespace UnshackleGUI.Tests
             using (var form = Ui.StartMain(root))
                 Ui.EditGrid(form, "Quality", "720");
             Assert.Equal("720", (string)SavedConfig()["Profiles"]["Default"]["Quality"]);
+            Assert.Equal("ALPHA", (string)SavedConfig()["Profiles"]["Default"]["Service"]);
             Assert.Equal(root, (string)SavedConfig()["RootPath"]);
 
-            using var restarted = new MainForm();
+            using var restarted = Ui.Open();
             Assert.StartsWith("uv run unshackle dl --quality 720 ", Ui.Text(restarted, "txtCommandPreview"));
         }
 

@@ -44,6 +44,16 @@ namespace UnshackleGUI.Tests
             foreach (var f in new[] { "config.json", "jobs.json", "success_strings.txt" }) File.Delete(AppFile(f));
             if (root != null)
                 File.WriteAllText(AppFile("config.json"), $"{{ \"RootPath\": {Newtonsoft.Json.JsonConvert.ToString(root)}, \"BinaryName\": \"uv\", \"Profiles\": {profiles} }}");
+            return Open();
+        }
+
+        /// <summary>
+        /// Starts the program on the files as they are, as Program.Main does, after ending the
+        /// windows that earlier tests left open.
+        /// </summary>
+        public static MainForm Open()
+        {
+            foreach (var old in Application.OpenForms.OfType<SchedulerForm>().ToList()) old.Shutdown();
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             var form = new MainForm();
             form.Show();
@@ -72,10 +82,11 @@ namespace UnshackleGUI.Tests
         }
 
         /// <summary>
-        /// Runs action; each modal dialog it opens is shown to fill, then answered with the button
-        /// whose text is answer. Returns what each dialog said.
+        /// Runs action, waiting for as many dialogs as given; each modal dialog it opens is shown
+        /// to fill, then answered with the button whose text is answer, else its accept button.
+        /// Returns what each dialog said.
         /// </summary>
-        public static List<string> Answering(Action action, string answer = "OK", Action<Form>? fill = null)
+        public static List<string> Answering(Action action, string answer = "OK", Action<Form>? fill = null, int dialogs = 0)
         {
             var said = new List<string>();
             var seen = new HashSet<Form>();
@@ -87,11 +98,12 @@ namespace UnshackleGUI.Tests
                     var text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog);
                     said.Add(text as string ?? dialog.Text);
                     fill?.Invoke(dialog);
-                    dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == answer).PerformClick();
+                    var button = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer);
+                    (button ?? (Button)dialog.AcceptButton).PerformClick();
                 }
             };
             timer.Start();
-            try { action(); Pump(); }
+            try { action(); WaitFor(() => said.Count >= dialogs); Pump(); }
             finally { timer.Dispose(); }
             return said;
         }
