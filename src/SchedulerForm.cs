@@ -403,11 +403,13 @@ namespace UnshackleGUI
 
         private string BuildCommand(SchedulerJob job)
         {
-            // The profile is read from config.json, where the main window saves it. A missing
-            // profile gives no flags, only the service-less command and the URL.
+            // The profile, Root and binary name are read from config.json, where the main window
+            // saves them; without that file the values given at start stay. A missing profile
+            // gives no flags, only the service-less command and the URL.
             string configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config.json");
             var profileSettings = new Dictionary<string, object>();
             var settings = File.Exists(configPath) ? JsonConvert.DeserializeObject<AppSettings>(File.ReadAllText(configPath)) : null;
+            if (settings != null) { _rootPath = settings.RootPath; _binaryName = settings.BinaryName; }
             if (settings?.Profiles != null && settings.Profiles.TryGetValue(job.ProfileName, out var saved)) profileSettings = saved;
 
             var parameters = JsonConvert.DeserializeObject<List<UnshackleParameter>>(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "params.json"))) ?? new List<UnshackleParameter>();
