@@ -28,6 +28,14 @@ namespace UnshackleGUI
         {
             InitializeComponent();
             ApplyDarkTheme();
+            // Attached before the start's service list is filled, so the selected profile also
+            // records the service shown at start; the scheduler runs its tasks with it.
+            comboService.SelectedIndexChanged += (s, e) => {
+                UpdateCommandPreview();
+                if (comboProfiles.SelectedItem == null) return;
+                _appSettings.Profiles[comboProfiles.SelectedItem.ToString()]["Service"] = comboService.Text;
+                SaveConfig();
+            };
             LoadParamsAndConfig(); // Loads params.json dynamically at startup
 
             // The scheduler starts with the program and keeps running while hidden; closing the
@@ -52,7 +60,6 @@ namespace UnshackleGUI
                 }
                 SaveConfig();
             };
-            comboService.SelectedIndexChanged += (s, e) => UpdateCommandPreview();
             txtURL.TextChanged += (s, e) => UpdateCommandPreview();
             txtBinName.TextChanged += (s, e) => UpdateCommandPreview();
             
