@@ -106,15 +106,8 @@ namespace UnshackleGUI.Tests
         public void BrowsePicksRootAndListsItsServices()
         {
             using var form = Ui.StartMain(Ui.MakeRoot("ALPHA"));
-            // The folder dialog finds folders under the home folder only.
-            var other = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), Path.GetFileName(Ui.MakeRoot()));
-            Directory.CreateDirectory(Path.Combine(other, "unshackle", "services", "GAMMA"));
-            Directory.CreateDirectory(Path.Combine(other, "unshackle", "services", "DELTA"));
-            Ui.Answering(Ui.Find<Button>(form, "btnBrowse").PerformClick, "OK", d =>
-            {
-                var tree = d.Controls.OfType<TreeView>().Single();
-                tree.GetType().GetProperty("SelectedPath", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tree, other);
-            });
+            var other = Ui.MakeRoot("GAMMA", "DELTA");
+            Ui.Browse(form, other);
             Assert.Equal(other, Ui.Text(form, "txtRootPath"));
             Assert.Equal(other, (string)SavedConfig()["RootPath"]);
             Assert.Equal(new[] { "DELTA", "GAMMA" }, Items(form, "comboService"));

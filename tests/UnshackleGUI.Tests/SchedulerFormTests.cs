@@ -97,6 +97,24 @@ namespace UnshackleGUI.Tests
         }
 
         [Fact]
+        public void OnAFirstStartTasksRunInTheBrowsedRootWithTheServiceShown()
+        {
+            var root = Root();
+            using var main = Ui.StartMain(null);
+            Ui.Browse(main, root);
+            var s = Scheduler();
+            var first = AddTask(s, "First", "ep-60");
+            Tick(s);
+            Assert.Equal("Success", first.Status);
+            Assert.True(File.Exists(Path.Combine(root, "downloads", "ALPHA", "ep-60")));
+
+            Ui.Find<ComboBox>(main, "comboService").SelectedItem = "BETA";
+            AddTask(s, "Second", "ep-61");
+            Tick(s);
+            Assert.Contains("[CMD]: uv run unshackle dl BETA \"ep-61\"", Ui.Text(s, "txtLog"));
+        }
+
+        [Fact]
         public void TriggersWorkOutTheNextRun()
         {
             using var main = Ui.StartMain(Root(), Profiles);

@@ -20,11 +20,12 @@ namespace UnshackleGUI.Tests
         public static string AppFile(string name) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name);
 
         /// <summary>
-        /// A new Root with a folder per service under unshackle/services.
+        /// A new Root with a folder per service under unshackle/services, in the home folder, where
+        /// the folder dialog finds it.
         /// </summary>
         public static string MakeRoot(params string[] services)
         {
-            string root = Path.Combine(Path.GetTempPath(), "unshackle-test-" + Guid.NewGuid().ToString("N"));
+            string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "unshackle-tests", Guid.NewGuid().ToString("N"));
             foreach (var s in services) Directory.CreateDirectory(Path.Combine(root, "unshackle", "services", s));
             return root;
         }
@@ -107,6 +108,15 @@ namespace UnshackleGUI.Tests
             finally { timer.Dispose(); }
             return said;
         }
+
+        /// <summary>
+        /// Picks path with the folder button, as the user does in the folder dialog.
+        /// </summary>
+        public static void Browse(MainForm form, string path) => Answering(Find<Button>(form, "btnBrowse").PerformClick, "OK", d =>
+        {
+            var tree = d.Controls.OfType<TreeView>().Single();
+            tree.GetType().GetProperty("SelectedPath", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(tree, path);
+        });
 
         /// <summary>
         /// Edits one row of the property grid as the user does, so the grid raises
