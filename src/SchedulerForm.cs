@@ -216,6 +216,9 @@ namespace UnshackleGUI
         private void BtnAdd_Click(object sender, EventArgs e)
         {
             if (string.IsNullOrWhiteSpace(txtUrl.Text)) { MessageBox.Show("Please enter a URL or ID.", "Missing Input", MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
+            // A weekly task without a weekday would never get a next run and would run on every
+            // tick.
+            if (rbWeekly.Checked && !pnlWeekly.Controls.OfType<CheckBox>().Any(c => c.Checked)) { MessageBox.Show("Please tick at least one weekday.", "Missing Input", MessageBoxButtons.OK, MessageBoxIcon.Warning); return; }
 
             // Editing reuses the bound object, so the grid row updates in place and only new jobs
             // are added below.
@@ -287,13 +290,15 @@ namespace UnshackleGUI
 
         private async void CheckAndRunJobs(object sender, EventArgs e)
         {
-            DateTime now = DateTime.Now;
             // "Running..." is left out, so a job still awaiting its process is not started again
             // by the next 10-second tick.
-            var jobsToRun = _jobs.Where(j => j.Enabled && (j.Status == "Pending" || j.Status.StartsWith("Retrying")) && j.ScheduledTime <= now).ToList();
+            Func<SchedulerJob, bool> due = j => j.Enabled && (j.Status == "Pending" || j.Status.StartsWith("Retrying")) && j.ScheduledTime <= DateTime.Now;
+            var jobsToRun = _jobs.Where(due).ToList();
 
             // Jobs run one after another; a long download delays the others due on the same tick.
-            foreach (var job in jobsToRun) await RunJob(job);
+            // Each is checked again before it starts: a later tick or Run Now may have run it
+            // meanwhile.
+            foreach (var job in jobsToRun) if (due(job)) await RunJob(job);
         }
 
         private async Task RunJob(SchedulerJob job)
@@ -388,9 +393,11 @@ namespace UnshackleGUI
         {
             if (File.Exists(_jobsPath))
             {
-                // A bad file leaves the empty list. The grid is bound again because _jobs is a new
+                // A bad file leaves the empty list; it is reported and copied to jobs.json.bak,
+                // since the next save replaces it. The grid is bound again because _jobs is a new
                 // instance here.
-                try { var loaded = JsonConvert.DeserializeObject<List<SchedulerJob>>(File.ReadAllText(_jobsPath)); if (loaded != null) _jobs = new BindingList<SchedulerJob>(loaded); } catch { }
+                try { var loaded = JsonConvert.DeserializeObject<List<SchedulerJob>>(File.ReadAllText(_jobsPath)); if (loaded != null) _jobs = new BindingList<SchedulerJob>(loaded); }
+                catch (Exception ex) { try { File.Copy(_jobsPath, _jobsPath + ".bak", true); } catch { } MessageBox.Show("Error loading jobs: " + ex.Message + "\nThe file was copied to jobs.json.bak."); }
             }
             gridJobs.DataSource = _jobs;
         }
@@ -488,9 +495,10 @@ namespace UnshackleGUI
 
             var p = new Process { StartInfo = psi, EnableRaisingEvents = true };
             // stdout and stderr fill one buffer, so keywords printed to either stream count. Blank
-            // lines are dropped.
-            p.OutputDataReceived += (s, e) => { if (!string.IsNullOrWhiteSpace(e.Data)) { AppendLog($"[CMD]: {e.Data}"); outputBuilder.AppendLine(e.Data); } };
-            p.ErrorDataReceived += (s, e) => { if (!string.IsNullOrWhiteSpace(e.Data)) { AppendLog($"[ERR]: {e.Data}"); outputBuilder.AppendLine(e.Data); } };
+            // lines are dropped. The two streams' handlers run on different threads, so the
+            // buffer is locked.
+            p.OutputDataReceived += (s, e) => { if (!string.IsNullOrWhiteSpace(e.Data)) { AppendLog($"[CMD]: {e.Data}"); lock (outputBuilder) outputBuilder.AppendLine(e.Data); } };
+            p.ErrorDataReceived += (s, e) => { if (!string.IsNullOrWhiteSpace(e.Data)) { AppendLog($"[ERR]: {e.Data}"); lock (outputBuilder) outputBuilder.AppendLine(e.Data); } };
             // Exited can come before the last output lines; the wait lets both reads reach the end
             // of their streams, so the outcome is judged on the whole output.
             p.Exited += (s, e) => { p.WaitForExit(); tcs.SetResult((p.ExitCode, outputBuilder.ToString())); p.Dispose(); };

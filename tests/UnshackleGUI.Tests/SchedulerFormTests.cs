@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -33,10 +34,10 @@ namespace UnshackleGUI.Tests
         /// <summary>
         /// Raises the runner's tick instead of waiting 10 seconds, then waits until no task runs.
         /// </summary>
-        private static void Tick(SchedulerForm s)
+        private static void Tick(SchedulerForm s, bool wait = true)
         {
             typeof(Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Runner(s), new object[] { EventArgs.Empty });
-            Ui.WaitFor(() => Jobs(s).All(j => j.Status != "Running..."));
+            if (wait) Ui.WaitFor(() => Jobs(s).All(j => j.Status != "Running..."));
         }
 
         /// <summary>
@@ -120,6 +121,11 @@ namespace UnshackleGUI.Tests
             using var main = Ui.StartMain(Root(), Profiles);
             var s = Scheduler();
             var start = DateTime.Today.AddHours(DateTime.Now.Hour - 1);
+            Ui.Find<TextBox>(s, "txtUrl").Text = "week-0";
+            Ui.Find<RadioButton>(s, "rbWeekly").Checked = true;
+            Assert.Equal(new[] { "Please tick at least one weekday." }, Ui.Answering(Ui.Find<Button>(s, "btnAddUpdate").PerformClick));
+            Assert.Empty(Jobs(s));
+
             var inThreeDays = start.AddDays(3);
 
             var weekly = AddTask(s, "Weekly", "week-1", start: start, trigger: "rbWeekly", days: "chk" + inThreeDays.DayOfWeek.ToString().Substring(0, 3));
@@ -167,6 +173,15 @@ namespace UnshackleGUI.Tests
             gone.ScheduledTime = DateTime.Now.AddMinutes(-1);
             Tick(s);
             Assert.Equal(("Failed", false), (gone.Status, gone.Enabled));
+
+            // A tick while another still runs its first task: the second task runs once.
+            var first = AddTask(s, "First", "show-8");
+            var second = AddTask(s, "Second", "show-9");
+            Tick(s, wait: false);
+            Ui.Pump(500);
+            Tick(s);
+            Assert.Equal(("Success", "Success"), (first.Status, second.Status));
+            Assert.Single(Regex.Matches(Ui.Text(s, "txtLog"), "Executing Job 'Second'"));
         }
 
         [Fact]
