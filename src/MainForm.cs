@@ -176,8 +176,9 @@ namespace UnshackleGUI
                 }
             }
 
-            // Append positional arguments last
-            args.Append($"{comboService.Text} {txtURL.Text}");
+            // Append positional arguments last. The URL is quoted, so cmd.exe takes an & in it as
+            // text and not as the start of another command.
+            args.Append($"{comboService.Text} {(txtURL.Text.Length > 0 ? $"\"{txtURL.Text}\"" : "")}");
             txtCommandPreview.Text = args.ToString();
         }
 
@@ -232,11 +233,12 @@ namespace UnshackleGUI
                 RedirectStandardError = true, 
                 UseShellExecute = false, 
                 CreateNoWindow = true, 
-                StandardOutputEncoding = Encoding.UTF8 
+                StandardOutputEncoding = Encoding.UTF8, 
+                StandardErrorEncoding = Encoding.UTF8 
             };
             
             // Makes the Python tool write UTF-8 to the redirected pipes, matching
-            // StandardOutputEncoding.
+            // StandardOutputEncoding and StandardErrorEncoding.
             psi.EnvironmentVariables["PYTHONIOENCODING"] = "utf-8";
             
             using (_currentProcess = Process.Start(psi))

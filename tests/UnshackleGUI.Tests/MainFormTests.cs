@@ -49,13 +49,13 @@ namespace UnshackleGUI.Tests
             Ui.EditGrid(form, "Quality", "1080");
             Ui.EditGrid(form, "Workers", "0");
             Ui.EditGrid(form, "VideoCodec", " ");
-            Ui.Find<TextBox>(form, "txtURL").Text = "show-1";
+            Ui.Find<TextBox>(form, "txtURL").Text = "https://v.test/w?v=1&list=2";
             Ui.Find<TextBox>(form, "txtBinName").Text = "uvx";
-            Assert.Equal("uvx run unshackle dl --quality 1080 --lang \"en US\" --list ALPHA show-1", Ui.Text(form, "txtCommandPreview"));
+            Assert.Equal("uvx run unshackle dl --quality 1080 --lang \"en US\" --list ALPHA \"https://v.test/w?v=1&list=2\"", Ui.Text(form, "txtCommandPreview"));
 
             Ui.EditGrid(form, "ListTitles", false);
             Ui.EditGrid(form, "Quality", "any");
-            Assert.Equal("uvx run unshackle dl --lang \"en US\" ALPHA show-1", Ui.Text(form, "txtCommandPreview"));
+            Assert.Equal("uvx run unshackle dl --lang \"en US\" ALPHA \"https://v.test/w?v=1&list=2\"", Ui.Text(form, "txtCommandPreview"));
         }
 
         [Fact]
@@ -126,7 +126,7 @@ namespace UnshackleGUI.Tests
 
             Ui.Find<Button>(form, "btnRun").PerformClick();
             Ui.WaitFor(() => log.Text.Contains("Downloaded in") && Ui.Find<Button>(form, "btnRun").Enabled);
-            Assert.Contains("> Executing: uv run unshackle dl --lang \"en US\" ALPHA show/1", log.Text);
+            Assert.Contains("> Executing: uv run unshackle dl --lang \"en US\" ALPHA \"show/1\"", log.Text);
             Assert.Contains("Options: --lang en US", log.Text);
             Assert.Contains("Downloading... 100%", log.Text);
             Assert.DoesNotContain("Active code page", log.Text);
