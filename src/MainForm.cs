@@ -154,11 +154,8 @@ namespace UnshackleGUI
                 // Flags come out in params.json order.
                 if (_propertyValues.TryGetValue(param.Name, out object val))
                 {
-                    bool isTrue = false;
                     // Only a real bool true emits a Bool flag. Any other value emits nothing.
-                    if (param.Type == "Bool" && val is bool b) isTrue = b;
-
-                    if (param.Type == "Bool" && isTrue)
+                    if (param.Type == "Bool" && val is bool b && b)
                     {
                         args.Append($"{param.Flag} ");
                     }
@@ -338,7 +335,7 @@ namespace UnshackleGUI
                     .Select(d => Path.GetFileName(d))
                     .ToArray();
                     
-                comboService.Items.AddRange(dirs!);
+                comboService.Items.AddRange(dirs);
                 if (comboService.Items.Count > 0) 
                 {
                     // Selects the first service so the preview has a positional service argument.
